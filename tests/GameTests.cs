@@ -77,6 +77,18 @@ public class GameTests
         Assert.NotNull(GameObject.Find("changeChapter"));
     }
 
+    [Fact]
+    public void WorldSelectSavesTheWorldThatThePreviousOneUnlocks()
+    {
+        Open("WorldSelect", (Save, 297, "20"));
+        Assert.NotNull(GameObject.Find("11"));
+        Assert.Equal("1", Line(326));
+        Assert.Null(GameObject.Find("changeChapter"));
+        Game.Run("key Escape");
+        Game.Run("click GoToScene WorldSelect");
+        Assert.NotNull(GameObject.Find("changeChapter"));
+    }
+
     [Theory]
     [InlineData("5", "3", 1f, 1f, 1f, "Levels cleared : 5/20", "World score : 3")]
     [InlineData("20", "40", 0f, 1f, 0f, "Levels cleared : 20/25", "World score : 40/50")]

@@ -49,7 +49,7 @@ public class CircleColor : MonoBehaviour
                 int prevLevelsCleared = int.Parse(scoreLine[(((i - 1) * 30) + 26)]);
                 if (prevLevelsCleared >= levelsToClear)
                 {
-                    lineChanger(1, fileName, ((i - 1) * 30) + 26);
+                    lineChanger(1, fileName, (i * 30) + 26);
                 }
                 else
                 {
