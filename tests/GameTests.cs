@@ -240,7 +240,6 @@ public class GameTests
     public void SecretExitGoesOnAfterItsCooldown(string record, string saved)
     {
         Open("World1-Level1", (Save, 1, record));
-        Game.Run("touch Secret Box");
         Game.Run("touch Secret");
         Game.Run("wait 0.9");
         Assert.Equal("World1-Level1", SceneName);
