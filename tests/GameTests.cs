@@ -159,11 +159,12 @@ public class GameTests
     [InlineData("50", 0.4f, 0f, 0f, "Level 3", false)]
     [InlineData("35", 0.6f, 0.6f, 0.7f, "Level 4", true)]
     [InlineData("10", 0.9f, 0.8f, 0f, "Level 5", true)]
-    public void LevelSelectShowsTheSelectedLevel(string record, float r, float g, float b, string sprite, bool ultimateShown)
+    [InlineData("10", 0.6f, 0.6f, 0.7f, "Level 4", true, "")]
+    public void LevelSelectShowsTheSelectedLevel(string record, float r, float g, float b, string sprite, bool ultimateShown, string ultimate = "30")
     {
-        Open("World2", (Save, 33, record));
+        Open("World2", (Save, 33, record), ("_TimeToBeatUltimate.txt", 33, ultimate));
         Game.Run("select 3");
-        Assert.Equal(new[] { "2-3", record, "60", "40", "30" }, new[] { "nameLevel", "pbLevel", "ttbLevel", "ttbeLevel", "ttbuLevel" }.Select(Text));
+        Assert.Equal(new[] { "2-3", record, "60", "40", ultimate }, new[] { "nameLevel", "pbLevel", "ttbLevel", "ttbeLevel", "ttbuLevel" }.Select(Text));
         Assert.Equal(new Color(r, g, b, 1f), ColorOf("bgLevel"));
         Assert.Equal(sprite, Get<Image>("bgLevel").sprite.name);
         Assert.Equal(ultimateShown ? new Color(0.9f, 0.6f, 0f, 1f) : new Color(0f, 0f, 0f, 0f), ColorOf("ttbuBG"));
@@ -226,9 +227,10 @@ public class GameTests
     [InlineData(70f, 0f, 0.7f, 0f)]
     [InlineData(50f, 0.4f, 0f, 0f)]
     [InlineData(35f, 0.6f, 0.6f, 0.7f)]
-    public void FinishColoursTheTimeByTier(float elapsed, float r, float g, float b)
+    [InlineData(10f, 0.6f, 0.6f, 0.7f, "")]
+    public void FinishColoursTheTimeByTier(float elapsed, float r, float g, float b, string ultimate = "30")
     {
-        Open("World1-Level1");
+        Open("World1-Level1", ("_TimeToBeatUltimate.txt", 1, ultimate));
         Get<TimerUI>("Overlay").elapsedTime = elapsed;
         Game.Run("touch Finish");
         Assert.Equal(new Color(r, g, b, 1f), ColorOf("timeBG"));

@@ -86,7 +86,7 @@ public class Finish : MonoBehaviour
         {
             timeBG.GetComponent<Image>().color = new Color(0.4f, 0f, 0f, 1f);
         }
-        else if (eT > float.Parse(ttbUltL))
+        else if (ttbUltL == "" || eT > float.Parse(ttbUltL))
             {
             timeBG.GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.7f, 1f);
         }

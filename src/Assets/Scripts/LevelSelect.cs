@@ -177,7 +177,7 @@ public class LevelSelect : MonoBehaviour
                 {
                     ttbuBG.GetComponent<Image>().color = new Color(0.9f, 0.6f, 0f, 1f);
                     ttbuLevel.color = new Color(0f, 0f, 0f, 1f);
-                    if (float.Parse(cPB) > float.Parse(cTTBu))
+                    if (cTTBu == "" || float.Parse(cPB) > float.Parse(cTTBu))
                     { 
                         bgLevel.GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.7f, 1f);
                         bgLevel.sprite = spriteList[3];
