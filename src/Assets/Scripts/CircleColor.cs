@@ -41,10 +41,10 @@ public class CircleColor : MonoBehaviour
         nameLine = File.ReadAllLines(fileNameTwo); //Idem, avec le livret de levels
         for (int i = 0; i < buttonList.Count; i++)
         {
-            int f = int.Parse(scoreLine[(i * 30) + 25]);
-            int g = int.Parse(scoreLine[(i * 30) + 26]);
-            int s1 = int.Parse(scoreLine[(i * 30) + 27]);
-            if (f == 0)
+            int worldUnlocked = int.Parse(scoreLine[(i * 30) + 25]);
+            int levelsCleared = int.Parse(scoreLine[(i * 30) + 26]);
+            int worldScore = int.Parse(scoreLine[(i * 30) + 27]);
+            if (worldUnlocked == 0)
             {
                 int prevLevelsCleared = int.Parse(scoreLine[(((i - 1) * 30) + 26)]);
                 if (prevLevelsCleared >= levelsToClear)
@@ -58,17 +58,17 @@ public class CircleColor : MonoBehaviour
             }
             else
             {
-                if (g >= levelsToClear)
+                if (levelsCleared >= levelsToClear)
                 {
-                    if (s1 < scoreLimit_1)
+                    if (worldScore < scoreLimit_1)
                     {
                         buttonList[i].GetComponent<Image>().color = new Color(0f, 1f, 0f, 1f);
                     }
-                    else if (s1 < scoreLimit_2)
+                    else if (worldScore < scoreLimit_2)
                     {
                         buttonList[i].GetComponent<Image>().color = new Color(0.6f, 0f, 0f, 1f);
                     }
-                    else if (s1 < scoreLimit_3)
+                    else if (worldScore < scoreLimit_3)
                     {
                         buttonList[i].GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.7f, 1f);
                     }
