@@ -36,9 +36,9 @@ public class CircleColor : MonoBehaviour
     {
         _worldActive = 0;
         string fileName = "_SaveTime.txt"; //Livret de records des temps
-        string fileNameTwo = "_LevelNames.txt"; //Livret de levels : contient les noms de tous les niveaux
+        string fileNameLevels = "_LevelNames.txt"; //Livret de levels : contient les noms de tous les niveaux
         scoreLine = File.ReadAllLines(fileName); //On initialise le texte comme étant le livret de records
-        nameLine = File.ReadAllLines(fileNameTwo); //Idem, avec le livret de levels
+        nameLine = File.ReadAllLines(fileNameLevels); //Idem, avec le livret de levels
         for (int i = 0; i < buttonList.Count; i++)
         {
             int worldUnlocked = int.Parse(scoreLine[(i * 30) + 25]);

@@ -36,16 +36,16 @@ public class LevelSelect : MonoBehaviour
     void Start()
     {
         _levelActive = 0;
-        string fileNameTwo = "_LevelNames.txt";
+        string fileNameLevels = "_LevelNames.txt";
         string fileName = "_SaveTime.txt"; //Livret de records des temps
-        string levelName = "_TimeToBeat.txt";
-        string levelNameExpert = "_TimeToBeatExpert.txt";
-        string levelNameUltimate = "_TimeToBeatUltimate.txt";
-        levelLine = File.ReadAllLines(fileNameTwo); //On initialise le texte comme étant le livret de levels
+        string fileNameTTB = "_TimeToBeat.txt";
+        string fileNameExpert = "_TimeToBeatExpert.txt";
+        string fileNameUltimate = "_TimeToBeatUltimate.txt";
+        levelLine = File.ReadAllLines(fileNameLevels); //On initialise le texte comme étant le livret de levels
         pbLine = File.ReadAllLines(fileName); //On initialise le texte comme étant le livret de records
-        ttbLine = File.ReadAllLines(levelName); //On initialise le texte comme étant les temps à battre
-        ttbeLine = File.ReadAllLines(levelNameExpert);
-        ttbuLine = File.ReadAllLines(levelNameUltimate); //Dernier fichier
+        ttbLine = File.ReadAllLines(fileNameTTB); //On initialise le texte comme étant les temps à battre
+        ttbeLine = File.ReadAllLines(fileNameExpert);
+        ttbuLine = File.ReadAllLines(fileNameUltimate); //Dernier fichier
 
         //Couleurs des boutons des niveaux
         int compteur = 0;
