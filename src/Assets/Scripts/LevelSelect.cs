@@ -128,10 +128,10 @@ public class LevelSelect : MonoBehaviour
     {
         SceneManager.LoadScene(sceneName);
     }
-    private static void lineChanger(int newTime, string fileName, int line_to_edit)
+    private static void lineChanger(int newValue, string fileName, int line_to_edit)
     {
         string[] arrLine = File.ReadAllLines(fileName);
-        arrLine[line_to_edit - 1] = newTime.ToString("0");
+        arrLine[line_to_edit - 1] = newValue.ToString("0");
         File.WriteAllLines(fileName, arrLine);
     }
     // Update is called once per frame
