@@ -75,12 +75,12 @@ public class Finish : MonoBehaviour
         ttbLine = File.ReadAllLines(fileName);
         ttbeLine = File.ReadAllLines(fileNameExpert);
         ttbuLine = File.ReadAllLines(fileNameUltimate);
-        string ttbeLevel = ttbLine[lineToEdit - 1]; //On initialise le texte comme étant le temps à battre pour ce niveau
+        string ttbLevel = ttbLine[lineToEdit - 1]; //On initialise le texte comme étant le temps à battre pour ce niveau
         string ttbExpL = ttbeLine[lineToEdit - 1];
         string ttbUltL = ttbuLine[lineToEdit - 1];
-        if (eT > float.Parse(ttbeLevel))
+        if (eT > float.Parse(ttbLevel))
         {
-            timeBG.GetComponent<Image>().color = new Color(0f, 0.7f, 0f, 1f); ;
+            timeBG.GetComponent<Image>().color = new Color(0f, 0.7f, 0f, 1f);
         }
         else if (eT > float.Parse(ttbExpL))
         {
